@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class SD_RotateObject : MonoBehaviour
+{
+    public Vector3 Rotation;
+    private Transform Tr;
+
+    public bool UseUnscaledTime;
+
+    private void Start()
+    {
+        Tr = transform;
+    }
+
+    private void Update()
+    {
+        if (UseUnscaledTime)
+            Tr.Rotate(Rotation);
+
+        else
+            Tr.Rotate(Rotation * Time.deltaTime);
+    }
+}
