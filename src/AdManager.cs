@@ -116,10 +116,15 @@ public class AdManager : MonoBehaviour
 
     internal void ShowBanner()
     {
+        ShowBanner(AdSize.Banner, AdPosition.Bottom);
     }
 
     internal void ShowBanner(AdSize size, AdPosition position)
     {
+        banner = new BannerView(androidBanner, size, position);
+        AddEvents();
+        AdRequest request = new AdRequest.Builder().Build();
+        banner.LoadAd(request);
     }
 
     internal void HideBanner()

@@ -32,5 +32,7 @@ public class SD_Street : MonoBehaviour
     }
     public void ChangeLevel()
     {
+        for (int i = 0; i < EnvMats.Length; i++)
+            EnvMats[i].material = GE_GameManager.Instance.EnvironmentMaterials[GE_GameManager.Instance.Game_Level];
     }
 }

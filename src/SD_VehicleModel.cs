@@ -38,6 +38,6 @@ public class SD_VehicleModel : MonoBehaviour
 
     public bool IsUnlocked()
     {
-        return true;
+        return PlayerPrefs.GetInt(transform.name + "_Unlocked") == 1;
     }
 }
