@@ -84,7 +84,9 @@ public class GE_GameManager : MonoBehaviour
     }
     private void Start()
     {
-        AddCoins(PlayerPrefs.GetInt("Collectables_Coin"));
+        Collectables_Coin = PlayerPrefs.GetInt("Collectables_Coin"); //set before AddCoins, so the saved coins don't count again for the coin challenge
+        AddCoins(0);
+        UI_Highscore.text = PlayerPrefs.GetInt("Challenge_Score").ToString(); //the saved highscore on the main menu
         TempSelectedVehicle = PlayerPrefs.GetInt("SelectedVehicle");
         ChangeVehicle(0); //using ChangeVehicle to prepare UI elements from the saved vehicle number in playerprefs
     }
