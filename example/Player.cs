@@ -11,9 +11,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Player
 {
-    public static void Launch(string prefsFile)
+    public static void Launch(string prefsFile, LogCallback log = null)
     {
         Engine.Reset();
+        Application.logMessageReceived += log;
         PlayerPrefs.FilePath = prefsFile;
         PlayerPrefs.Load();
         Scene.Build();
