@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         public readonly Collider collider;
         public Collision(Collider collider) => this.collider = collider;
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
 
