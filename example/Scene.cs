@@ -65,10 +65,7 @@ public static class Scene
         pool.Piece_6 = kinds[5];
         pool.Piece_7 = kinds[6];
 
-        GameObject startPiece = new GameObject("StartPiece");
-        Make("Road", startPiece.transform).AddComponent<MeshRenderer>().material = RoadMaterial;
-        Make("Spawnpoint", startPiece.transform, new Vector3(0, 0, 20));
-        startPiece.AddComponent<SD_Street>().Spawnpoint = startPiece.transform.GetChild(1);
+        GameObject startPiece = Piece("StartPiece", null, new Vector3(0, 0, 20), 0, false);
 
         //challenge levels: a straight run and a curve, each ending in a Finish trigger
         GameObject challenge1 = Straight("ChallengeLevel1", null, 40, false);
@@ -266,15 +263,21 @@ public static class Scene
         c.RandomStartingRotation = true;
     }
 
-    //a straight piece: coins, a crate and AddScore triggers, the spawn point at its end
-    static GameObject Straight(string name, Transform parent, float length, bool spawnTrigger)
+    //a road piece: its road, SD_Street with the spawn point at its end, and its SpawnNextPiece trigger
+    static GameObject Piece(string name, Transform parent, Vector3 end, float yaw, bool spawnTrigger)
     {
         GameObject piece = Make(name, parent);
         Make("Road", piece.transform).AddComponent<MeshRenderer>().material = RoadMaterial;
-        SD_Street street = piece.AddComponent<SD_Street>();
-        street.Spawnpoint = Make("Spawnpoint", piece.transform, new Vector3(0, 0, length)).transform;
+        piece.AddComponent<SD_Street>().Spawnpoint = Make("Spawnpoint", piece.transform, end, yaw).transform;
         if (spawnTrigger)
             Box("SpawnNextPiece", "SpawnNextPiece", piece.transform, new Vector3(0, 0, 1), new Vector3(20, 4, 2));
+        return piece;
+    }
+
+    //a straight piece: coins, a crate and AddScore triggers, the spawn point at its end
+    static GameObject Straight(string name, Transform parent, float length, bool spawnTrigger)
+    {
+        GameObject piece = Piece(name, parent, new Vector3(0, 0, length), 0, spawnTrigger);
         for (float z = 5; z < length; z += 10)
         {
             Box("AddScore", "AddScore", piece.transform, new Vector3(0, 0, z), new Vector3(20, 4, 1));
@@ -289,12 +292,7 @@ public static class Scene
     //range a SlingTarget trigger; a Death wall where the road would go on straight
     static GameObject Curve(string name, Transform parent, int dir, bool spawnTrigger)
     {
-        GameObject piece = Make(name, parent);
-        Make("Road", piece.transform).AddComponent<MeshRenderer>().material = RoadMaterial;
-        SD_Street street = piece.AddComponent<SD_Street>();
-        street.Spawnpoint = Make("Spawnpoint", piece.transform, new Vector3(10 * dir, 0, 10), 90 * dir).transform;
-        if (spawnTrigger)
-            Box("SpawnNextPiece", "SpawnNextPiece", piece.transform, new Vector3(0, 0, 1), new Vector3(20, 4, 2));
+        GameObject piece = Piece(name, parent, new Vector3(10 * dir, 0, 10), 90 * dir, spawnTrigger);
         Box("SetTargetRotation", "SetTargetRotation", piece.transform, new Vector3(0, 0, 3), new Vector3(20, 4, 1)).gameObject.AddComponent<SD_SetTargetRotation>().TargetY = 90 * dir;
         Box("AddScore", "AddScore", piece.transform, new Vector3(0, 0, 4), new Vector3(20, 4, 1));
         BoxCollider sling = Box("Sling", "SlingTarget", piece.transform, new Vector3(4 * dir, 0, 8), new Vector3(12, 4, 8));
