@@ -55,20 +55,30 @@ public static class Player
             Engine.Frame();
     }
 
-    //the screen: active panels, texts and buttons, and during a run the car
+    //the screen: active panels, texts and buttons, the menu car's model, and during a run the car and the road
     public static string Show()
     {
         StringBuilder s = new StringBuilder();
         s.AppendLine("panels: " + string.Join(", ", Scene.Panels.Where(p => p.activeInHierarchy).Select(p => p.name)));
+        GE_GameManager gm = GE_GameManager.Instance;
+        if (gm.UI_MainMenu.activeInHierarchy || gm.UI_LevelVehicleSelection.activeInHierarchy)
+            s.AppendLine("vehicle: " + Model(gm.MenuCar));
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != ""))
             s.AppendLine(t.name + ": " + t.text);
         foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
             s.AppendLine("[" + b.name + "]" + (b.interactable ? "" : " can't be pressed"));
         foreach (SD_Car car in UnityEngine.Object.FindObjectsOfType<SD_Car>().Where(c => c.enabled))
         {
-            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "car at x {0:0.0}, z {1:0.0}, heading {2:0}{3}{4}", car.transform.position.x, car.transform.position.z,
-                car.transform.eulerAngles.y, car.InRangeSling != null ? ", in a sling's range" : "", car.Destroyed ? ", crashed" : ""));
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "car {5} at x {0:0.0}, z {1:0.0}, heading {2:0}{3}{4}", car.transform.position.x, car.transform.position.z,
+                car.transform.eulerAngles.y, car.InRangeSling != null ? ", in a sling's range" : "", car.Destroyed ? ", crashed" : "", Model(car.Car)));
+            s.AppendLine("road: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<SD_Street>().SelectMany(p => p.GetComponentsInChildren<MeshRenderer>()).Select(r => r.material.name).Distinct()));
         }
         return s.ToString();
+    }
+
+    //the name of the car's active vehicle model
+    static string Model(SD_FollowCar car)
+    {
+        return car.VehicleModels.First(m => m.activeSelf).name;
     }
 }
