@@ -20,7 +20,7 @@ namespace Facebook.Unity
 
 namespace GameAnalyticsSDK
 {
-    public enum GAProgressionStatus { Undefined, Start, Complete, Fail }
+    public enum GAProgressionStatus { Undefined, Start, Complete }
 
     public static class GameAnalytics
     {
