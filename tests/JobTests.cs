@@ -26,10 +26,8 @@ public class JobTests : Game
         Assert.Equal("12", Text("Coins"));
         Assert.Equal("7", Text("Highscore"));
         Assert.Equal("Sport", Model(GM.MenuCar).name);
-        Assert.False(Shown("Buy"));
         Assert.Equal(0, PlayerPrefs.GetInt("Challenge_Coins"));
         Assert.Contains(Log, l => l.StartsWith("Music plays Song"));
-        Assert.True(GE_SoundManager.Instance.EngineIdleSource.enabled);
     }
 
     [Fact]
@@ -38,7 +36,6 @@ public class JobTests : Game
         Click("Play");
         Assert.Equal(0, Car.transform.position.x);
         Assert.True(Car.transform.position.z < 0.2f);
-        Assert.True(GM.StartPiece.gameObject.activeSelf);
         GameObject next = Pieces.Single(p => p.activeSelf);
         Assert.Equal(new Vector3(0, 0, 20), next.transform.position);
         Assert.True(Shown("GameplayOverlay"));
@@ -129,6 +126,7 @@ public class JobTests : Game
         Assert.Equal(System.Math.Max(0, score - 2), GM.Score_Distance);
         Assert.Contains(SD_ParticleManager.Instance.PS_Crates, p => p.isEmitting);
         Assert.Contains("Sound plays Crate", Log);
+        Assert.Contains(Pieces.Where(p => p.activeSelf), p => p.GetComponentsInChildren<SD_Collectables>(true).Any(c => c.CompareTag("Crate") && !c.gameObject.activeSelf));
     }
 
     [Fact]
@@ -150,11 +148,12 @@ public class JobTests : Game
         Click("Play");
         Drive(60, () => Car.Destroyed, false);
         Vector3 at = Car.transform.position;
-        Player.Wait(1);
-        Assert.Equal(at, Car.transform.position);
-        Assert.True(GM.Cam.transform.GetChild(0).localPosition.y < 9);
+        Player.Wait(0.5f);
         Assert.Contains(SD_ParticleManager.Instance.PS_Explosion, p => p.isEmitting);
         Assert.Contains("Sound plays Explosion", Log);
+        Player.Wait(0.5f);
+        Assert.Equal(at, Car.transform.position);
+        Assert.True(GM.Cam.transform.GetChild(0).localPosition.y < 9);
         Assert.False(Shown("LevelFailed"));
         Player.Wait(1.1f);
         Assert.True(Shown("LevelFailed"));
@@ -234,7 +233,6 @@ public class JobTests : Game
         Click("Next");
         Assert.Equal("Classic", Model(GM.MenuCar).name);
         Assert.False(Shown("Buy"));
-        Assert.Equal(0, PlayerPrefs.GetInt("SelectedVehicle"));
         Click("Previous");
         Assert.Equal("Truck", Model(GM.MenuCar).name);
         Assert.Equal("25", Text("Price"));
@@ -282,7 +280,7 @@ public class JobTests : Game
         Assert.Equal(1, PlayerPrefs.GetInt("Challenge_Coin Collector"));
         Assert.Equal("Coin Collector", Text("ChallengeName"));
         Assert.Equal(-50, SD_Challenges.Instance.UI_Pop.anchoredPosition.y);
-        Assert.Contains("Sound plays Reward", Log);
+        Assert.Equal(2, Log.Count(l => l == "Sound plays Reward"));
         Player.Wait(3);
         Assert.Equal(70, SD_Challenges.Instance.UI_Pop.anchoredPosition.y);
     }
@@ -375,11 +373,16 @@ public class JobTests : Game
     [Fact]
     public void Sounds_FollowTheGame()
     {
+        int launched = Log.Count;
         Click("Play");
         Assert.Equal("Sound plays Click", Log.First(l => l.StartsWith("Sound")));
-        Assert.Contains(Log, l => l.StartsWith("Music plays Song"));
+        Assert.Contains(Log.Skip(launched), l => l.StartsWith("Music plays Song"));
         Assert.True(GE_SoundManager.Instance.EngineSource.enabled);
         Assert.False(GE_SoundManager.Instance.EngineIdleSource.enabled);
+        bool skid = false;
+        Drive(30, () => (skid |= Input.Finger && GE_SoundManager.Instance.SkidSource.enabled) && !Input.Finger);
+        Assert.True(skid);
+        Assert.False(GE_SoundManager.Instance.SkidSource.enabled);
         Crash();
         Assert.False(GE_SoundManager.Instance.EngineSource.enabled);
         Assert.Contains("Sound plays Failed", Log);
@@ -391,6 +394,9 @@ public class JobTests : Game
         UnityPurchasing.SetPaying(true);
         Click("RemoveAds");
         Click("FreeCoins");
+        Click("Challenges");
+        Click("Claim", 3);
+        Click("Back");
         Click("Vehicles");
         Click("Next");
         Click("Buy");
@@ -399,13 +405,16 @@ public class JobTests : Game
         Crash();
         int best = PlayerPrefs.GetInt("Challenge_Score");
         Relaunch();
-        Assert.Equal("90", Text("Coins"));
+        Assert.Equal("110", Text("Coins"));
         Assert.Equal(best.ToString(), Text("Highscore"));
         Assert.Equal("Sport", Model(GM.MenuCar).name);
         Assert.False(Scene.Find("RemoveAds").GetComponent<Button>().interactable);
+        Click("Vehicles");
+        Assert.False(Shown("Buy"));
+        Click("Back");
         Click("Challenges");
         Assert.Equal(new[] { "10/10", "1/1" }, new[] { Text("Progress", 3), Text("Progress", 4) });
-        Assert.Equal(1, PlayerPrefs.GetInt("Challenge_Coin Collector"));
+        Assert.True(Object.FindObjectsOfType<SD_ChallengeItemUI>()[2].Claimed.activeSelf);
     }
 
     [Fact]

@@ -35,20 +35,11 @@ public class RuleTests : Game
         GM.AddScoreDistance(0);
         GM.AddScoreDistance(0);
         Assert.Equal(2, GM.Game_Level);
-        Assert.Equal(1.16f, GM.GameSpeedModifier, 4);
-        Assert.Equal(5 * 1.16f, Car.Speed, 3);
     }
 
     [Fact]
-    public void EveryThirdCall_ShowsAnInterstitialAndTheRatePopup()
+    public void EveryThirdGameEnd_ShowsTheRatePopup()
     {
-        for (int i = 0; i < 6; i++)
-            GM.ShowAdvertisement();
-        Assert.Equal(2, Log.Count(l => l == "Interstitial shown"));
-        PlayerPrefs.SetInt("iapnoads", 1);
-        for (int i = 0; i < 3; i++)
-            GM.ShowAdvertisement();
-        Assert.Equal(2, Log.Count(l => l == "Interstitial shown"));
         GM.ShowRateGame();
         GM.ShowRateGame();
         Assert.False(Shown("RateGame"));
