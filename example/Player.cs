@@ -76,9 +76,9 @@ public static class Player
         return s.ToString();
     }
 
-    //the name of the car's active vehicle model
-    static string Model(SD_FollowCar car)
+    //the name of the car's active vehicle model, the only one shown
+    public static string Model(SD_FollowCar car)
     {
-        return car.VehicleModels.First(m => m.activeSelf).name;
+        return car.VehicleModels.Single(m => m.activeSelf).name;
     }
 }

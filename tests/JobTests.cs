@@ -11,7 +11,7 @@ public class JobTests : Game
 {
     static GameObject[] Pieces => SD_PoolManager.Instance.Piece_1.Concat(SD_PoolManager.Instance.Piece_2).Concat(SD_PoolManager.Instance.Piece_3)
         .Concat(SD_PoolManager.Instance.Piece_4).Concat(SD_PoolManager.Instance.Piece_5).Concat(SD_PoolManager.Instance.Piece_6).Concat(SD_PoolManager.Instance.Piece_7).ToArray();
-    static GameObject Model(SD_FollowCar car) => car.VehicleModels.Single(m => m.activeSelf);
+    static bool Taken(string tag) => Pieces.Where(p => p.activeSelf).Any(p => p.GetComponentsInChildren<SD_Collectables>(true).Any(c => c.CompareTag(tag) && !c.gameObject.activeSelf));
 
     [Fact]
     public void Launch_ShowsTheMenuWithSavedProgress()
@@ -25,7 +25,7 @@ public class JobTests : Game
         Assert.True(Shown("MainMenu"));
         Assert.Equal("12", Text("Coins"));
         Assert.Equal("7", Text("Highscore"));
-        Assert.Equal("Sport", Model(GM.MenuCar).name);
+        Assert.Equal("Sport", Player.Model(GM.MenuCar));
         Assert.Equal(0, PlayerPrefs.GetInt("Challenge_Coins"));
         Assert.Contains(Log, l => l.StartsWith("Music plays Song"));
     }
@@ -96,7 +96,7 @@ public class JobTests : Game
         Assert.Contains(SD_ParticleManager.Instance.PS_Coins, p => p.isEmitting);
         Assert.Contains(SD_ParticleManager.Instance.UI_Coins, c => c.gameObject.activeSelf);
         Assert.Contains("Sound plays Coin", Log);
-        Assert.Contains(Pieces.Where(p => p.activeSelf), p => p.GetComponentsInChildren<SD_Collectables>(true).Any(c => c.CompareTag("Coin") && !c.gameObject.activeSelf));
+        Assert.True(Taken("Coin"));
     }
 
     [Fact]
@@ -126,7 +126,7 @@ public class JobTests : Game
         Assert.Equal(System.Math.Max(0, score - 2), GM.Score_Distance);
         Assert.Contains(SD_ParticleManager.Instance.PS_Crates, p => p.isEmitting);
         Assert.Contains("Sound plays Crate", Log);
-        Assert.Contains(Pieces.Where(p => p.activeSelf), p => p.GetComponentsInChildren<SD_Collectables>(true).Any(c => c.CompareTag("Crate") && !c.gameObject.activeSelf));
+        Assert.True(Taken("Crate"));
     }
 
     [Fact]
@@ -212,9 +212,9 @@ public class JobTests : Game
         Assert.True(GE_SoundManager.Instance.EngineIdleSource.enabled);
         Click("Vehicles");
         Click("Next");
-        Assert.Equal("Sport", Model(GM.MenuCar).name);
+        Assert.Equal("Sport", Player.Model(GM.MenuCar));
         Click("Back");
-        Assert.Equal("Classic", Model(GM.MenuCar).name);
+        Assert.Equal("Classic", Player.Model(GM.MenuCar));
     }
 
     [Fact]
@@ -226,15 +226,15 @@ public class JobTests : Game
         Player.Wait(1);
         Assert.InRange(GM.MenuCar.transform.parent.parent.eulerAngles.y, 20, 40);
         Click("Next");
-        Assert.Equal("Sport", Model(GM.MenuCar).name);
+        Assert.Equal("Sport", Player.Model(GM.MenuCar));
         Assert.Equal("10", Text("Price"));
         Assert.True(Shown("Buy"));
         Click("Next");
         Click("Next");
-        Assert.Equal("Classic", Model(GM.MenuCar).name);
+        Assert.Equal("Classic", Player.Model(GM.MenuCar));
         Assert.False(Shown("Buy"));
         Click("Previous");
-        Assert.Equal("Truck", Model(GM.MenuCar).name);
+        Assert.Equal("Truck", Player.Model(GM.MenuCar));
         Assert.Equal("25", Text("Price"));
     }
 
@@ -257,7 +257,7 @@ public class JobTests : Game
         Assert.False(Shown("Buy"));
         Click("Back");
         Click("Play");
-        Assert.Equal("Sport", Model(Car.Car).name);
+        Assert.Equal("Sport", Player.Model(Car.Car));
     }
 
     [Fact]
@@ -407,7 +407,7 @@ public class JobTests : Game
         Relaunch();
         Assert.Equal("110", Text("Coins"));
         Assert.Equal(best.ToString(), Text("Highscore"));
-        Assert.Equal("Sport", Model(GM.MenuCar).name);
+        Assert.Equal("Sport", Player.Model(GM.MenuCar));
         Assert.False(Scene.Find("RemoveAds").GetComponent<Button>().interactable);
         Click("Vehicles");
         Assert.False(Shown("Buy"));
