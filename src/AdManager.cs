@@ -63,7 +63,7 @@ public class AdManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        MobileAds.Initialize(androidAdMobID);
+        MobileAds.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdMobID : androidAdMobID);
 
         AddEvents();
     }
@@ -121,7 +121,7 @@ public class AdManager : MonoBehaviour
 
     internal void ShowBanner(AdSize size, AdPosition position)
     {
-        banner = new BannerView(androidBanner, size, position);
+        banner = new BannerView(Application.platform == RuntimePlatform.IPhonePlayer ? iOSBanner : androidBanner, size, position);
         AddEvents();
         AdRequest request = new AdRequest.Builder().Build();
         banner.LoadAd(request);
@@ -139,9 +139,15 @@ public class AdManager : MonoBehaviour
     {
         string id = "unexpected_platform";
 
-        id = androidInterstitial;
+        id = Application.platform == RuntimePlatform.IPhonePlayer ? iOSInterstitial : androidInterstitial;
 
+        //a replaced interstitial is released, and the new one takes the events
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(id);
+        interstitialEventsAdded = false;
         AddEvents();
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -166,6 +172,12 @@ public class AdManager : MonoBehaviour
             if (interstitial.IsLoaded())
             {
                 interstitial.Show();
+            }
+
+            //the caller goes on even when no ad could be shown yet
+            if (onComplete != null)
+            {
+                onComplete();
             }
         }
     }
@@ -200,7 +212,7 @@ public class AdManager : MonoBehaviour
     {
         string id = "unexpected_platform";
 
-        id = androidRewardedVideo;
+        id = Application.platform == RuntimePlatform.IPhonePlayer ? iOSRewardedVideo : androidRewardedVideo;
 
         AdRequest request = new AdRequest.Builder().Build();
         // The rewarded video is one shared SDK instance. rewardEventsAdded keeps each reload from
@@ -229,6 +241,11 @@ public class AdManager : MonoBehaviour
             if (rewardedVideo.IsLoaded())
             {
                 rewardedVideo.Show();
+            }
+            //not loaded yet, so the caller is told it failed
+            else if (rewardedFailed != null)
+            {
+                rewardedFailed();
             }
         }
     }
