@@ -99,6 +99,7 @@ public static class Scene
 
         //UI
         Transform canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
+        canvas.position = new Vector3(540, 960, 0); //an overlay canvas sits at the screen's centre
         GE_GameManager gm = new GameObject("GameManager").AddComponent<GE_GameManager>();
         gm.EnvironmentMaterials = new Material[13];
         for (int i = 0; i < 13; i++)
@@ -114,6 +115,7 @@ public static class Scene
         gm.UI_CoinAmount = Label("Coins", canvas);
         gm.UI_Highscore = Label("Highscore", canvas);
         gm.UI_CoinPosition = Rect("CoinPosition", canvas);
+        gm.UI_CoinPosition.anchoredPosition = new Vector2(-400, 900);
         gm.UI_ScorePosition = Rect("ScorePosition", canvas);
         gm.UI_CenterPosition = Rect("CenterPosition", canvas);
 

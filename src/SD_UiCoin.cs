@@ -67,7 +67,7 @@ public class SD_UiCoin : MonoBehaviour
         {
             //should come back to target coin
             if (Target != Vector2.zero)
-                Tr.anchoredPosition = Vector2.Lerp(Tr.anchoredPosition, Target, Time.deltaTime);
+                Tr.position = Vector2.Lerp(Tr.position, Target, Time.deltaTime);
         }
         else
             Tr.Translate(Horizontal * Time.deltaTime, -Speed * Time.deltaTime, 0);

@@ -97,6 +97,12 @@ public class JobTests : Game
         Assert.Contains(SD_ParticleManager.Instance.UI_Coins, c => c.gameObject.activeSelf);
         Assert.Contains("Sound plays Coin", Log);
         Assert.True(Taken("Coin"));
+        //the flying coin heads for the coin counter
+        Transform icon = SD_ParticleManager.Instance.UI_Coins.First(c => c.gameObject.activeSelf).transform;
+        Player.Wait(0.6f);
+        Vector3 from = icon.position;
+        Player.Wait(0.3f);
+        Assert.True(Vector3.Dot((icon.position - from).normalized, (GM.UI_CoinPosition.position - from).normalized) > 0.999f);
     }
 
     [Fact]
