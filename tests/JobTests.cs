@@ -204,6 +204,11 @@ public class JobTests : Game
         Crash();
         Click("Retry");
         Assert.Contains("Interstitial shown", Log);
+        //the next interstitial takes the events too, so it closes as the first did
+        PlayerPrefs.SetInt("ShowAdvertisement", 2);
+        Crash();
+        Click("Retry");
+        Assert.Equal(2, Log.Count(l => l == "AdClosed event received"));
     }
 
     [Fact]
