@@ -480,10 +480,11 @@ public class GE_GameManager : MonoBehaviour
     }
     IEnumerator DelayedFunction_IE(float tim)
     {
+        System.Action action = DelayedCall; //each call keeps its own function
         yield return new WaitForSeconds(tim);
-        if(DelayedCall != null)
+        if(action != null)
         {
-            DelayedCall(); //call the function.
+            action(); //call the function.
         }
         DelayedCall = null;
     }

@@ -15,7 +15,7 @@ public class SD_RotateObject : MonoBehaviour
     private void Update()
     {
         if (UseUnscaledTime)
-            Tr.Rotate(Rotation);
+            Tr.Rotate(Rotation * Time.unscaledDeltaTime);
 
         else
             Tr.Rotate(Rotation * Time.deltaTime);

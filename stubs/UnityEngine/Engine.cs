@@ -108,7 +108,8 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.deltaTime = Time.timeScale / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
+            Time.unscaledDeltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
+            Time.deltaTime = Time.timeScale * Time.unscaledDeltaTime;
             Time.time += Time.deltaTime;
             Time.frameCount++;
             Input.Next();
@@ -288,7 +289,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, time, timeScale = 1;
+        public static float deltaTime, unscaledDeltaTime, time, timeScale = 1;
         public static int frameCount;
     }
 
