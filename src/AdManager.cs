@@ -122,6 +122,7 @@ public class AdManager : MonoBehaviour
     internal void ShowBanner(AdSize size, AdPosition position)
     {
         banner = new BannerView(Application.platform == RuntimePlatform.IPhonePlayer ? iOSBanner : androidBanner, size, position);
+        bannerEventsAdded = false;
         AddEvents();
         AdRequest request = new AdRequest.Builder().Build();
         banner.LoadAd(request);

@@ -209,6 +209,8 @@ public class JobTests : Game
         Crash();
         Click("Retry");
         Assert.Equal(2, Log.Count(l => l == "AdClosed event received"));
+        //each run's new banner takes the events too
+        Assert.All(Enumerable.Range(0, Log.Count).Where(i => Log[i] == "BannerView loaded"), i => Assert.Equal("AdLoaded event received", Log[i + 1]));
     }
 
     [Fact]
