@@ -63,7 +63,7 @@ public class AdManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        MobileAds.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdMobID : androidAdMobID);
+        MobileAds.Initialize(PlatformID(androidAdMobID, iOSAdMobID));
 
         AddEvents();
     }
@@ -111,6 +111,12 @@ public class AdManager : MonoBehaviour
     }
 
 
+    //the ID for the platform the game runs on
+    string PlatformID(string android, string iOS)
+    {
+        return Application.platform == RuntimePlatform.IPhonePlayer ? iOS : android;
+    }
+
 
     #region BANNER METHODS
 
@@ -121,7 +127,7 @@ public class AdManager : MonoBehaviour
 
     internal void ShowBanner(AdSize size, AdPosition position)
     {
-        banner = new BannerView(Application.platform == RuntimePlatform.IPhonePlayer ? iOSBanner : androidBanner, size, position);
+        banner = new BannerView(PlatformID(androidBanner, iOSBanner), size, position);
         bannerEventsAdded = false;
         AddEvents();
         AdRequest request = new AdRequest.Builder().Build();
@@ -140,7 +146,7 @@ public class AdManager : MonoBehaviour
     {
         string id = "unexpected_platform";
 
-        id = Application.platform == RuntimePlatform.IPhonePlayer ? iOSInterstitial : androidInterstitial;
+        id = PlatformID(androidInterstitial, iOSInterstitial);
 
         //a replaced interstitial is released, and the new one takes the events
         if (interstitial != null)
@@ -213,7 +219,7 @@ public class AdManager : MonoBehaviour
     {
         string id = "unexpected_platform";
 
-        id = Application.platform == RuntimePlatform.IPhonePlayer ? iOSRewardedVideo : androidRewardedVideo;
+        id = PlatformID(androidRewardedVideo, iOSRewardedVideo);
 
         AdRequest request = new AdRequest.Builder().Build();
         // The rewarded video is one shared SDK instance. rewardEventsAdded keeps each reload from
