@@ -144,9 +144,7 @@ public class AdManager : MonoBehaviour
 
     internal void LoadInterstitial()
     {
-        string id = "unexpected_platform";
-
-        id = PlatformID(androidInterstitial, iOSInterstitial);
+        string id = PlatformID(androidInterstitial, iOSInterstitial);
 
         //a replaced interstitial is released, and the new one takes the events
         if (interstitial != null)
@@ -217,9 +215,7 @@ public class AdManager : MonoBehaviour
 
     internal void LoadRewardedVideo()
     {
-        string id = "unexpected_platform";
-
-        id = PlatformID(androidRewardedVideo, iOSRewardedVideo);
+        string id = PlatformID(androidRewardedVideo, iOSRewardedVideo);
 
         AdRequest request = new AdRequest.Builder().Build();
         // The rewarded video is one shared SDK instance. rewardEventsAdded keeps each reload from
