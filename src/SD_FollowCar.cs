@@ -114,7 +114,7 @@ public class SD_FollowCar : MonoBehaviour
                 VehicleModel.FrontWheels[i].localEulerAngles = new Vector3(0, -60, 0);
         }
 
-        // Also turns the skid sound on through SD_SoundManager.
+        // Also turns the skid sound on through GE_SoundManager.
         EmitSkidMarks(true);
     }
 
