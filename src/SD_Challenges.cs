@@ -63,10 +63,10 @@ public class SD_Challenges : MonoBehaviour
 
             // A lerp factor of 2 is past 1, so Vector2.Lerp clamps it and the popup jumps straight
             // to its target.
-            UI_Pop.anchoredPosition = Vector2.Lerp(UI_Pop.anchoredPosition, new Vector2(0, -50), 2 * 1f);
+            UI_Pop.anchoredPosition = Vector2.Lerp(UI_Pop.anchoredPosition, new Vector2(0, -50), 2f);
         }
         else
-            UI_Pop.anchoredPosition = Vector2.Lerp(UI_Pop.anchoredPosition, new Vector2(0, 70), 2 * 1f);
+            UI_Pop.anchoredPosition = Vector2.Lerp(UI_Pop.anchoredPosition, new Vector2(0, 70), 2f);
     }
     #endregion basic
 
