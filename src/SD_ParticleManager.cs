@@ -43,7 +43,7 @@ public class SD_ParticleManager : MonoBehaviour
                 TempArray[i].transform.position = pos;
 
                 //play particles
-                TempArray[i].GetComponent<ParticleSystem>().Play();
+                TempArray[i].Play();
 
                 //dont return to loop
                 return;
