@@ -21,7 +21,6 @@ public class SD_Car : MonoBehaviour
     private Transform Tr;
     private Quaternion TempQuaternion;
     private float Angle, DistanceTimer;
-    private SD_Sling TempInRangeSling;
 
     private bool Setup;
     #endregion privates
@@ -126,8 +125,6 @@ public class SD_Car : MonoBehaviour
         //detect sling
         if (collision.CompareTag("SlingTarget"))
         {
-            // TempInRangeSling keeps the previous sling but is never read afterwards.
-            TempInRangeSling = InRangeSling;
             InRangeSling = collision.GetComponent<SD_Sling>();
 
             // Holding the button while entering a new sling re-hooks onto it straight away, so a
